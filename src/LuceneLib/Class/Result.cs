@@ -1,0 +1,7 @@
+namespace LuceneLib.Class
+{
+    public class Result
+    {
+        public int DocID { get; set; }
+    }
+}
