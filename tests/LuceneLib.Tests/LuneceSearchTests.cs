@@ -92,9 +92,9 @@ namespace LuceneLib.Tests
             var searchs = new[] { Where("Title", Operator.QueryString, "计算机") }.ToList();
             var orderBy = Order("ID", true, OrderByColumn.LONG);
             int total;
-            Assert.Equal(new[] { 4, 0 }, LuneceSearch.MultiSearch(paths, searchs, orderBy, 1, 10, out total).Select(r => r.DocID));
+            Assert.Equal(new[] { "5", "1" }, LuneceSearch.MultiSearch(paths, searchs, orderBy, 1, 10, out total).Select(r => LuneceSearch.GetValue(r.IndexPath, r.DocID, "ID")));
             Assert.Equal(2, total);
-            Assert.Equal(new[] { 4, 0 }, LuneceSearch.ParallelMultiSearcher(paths, searchs, orderBy, 1, 10, out total).Select(r => r.DocID));
+            Assert.Equal(new[] { "5", "1" }, LuneceSearch.ParallelMultiSearcher(paths, searchs, orderBy, 1, 10, out total).Select(r => LuneceSearch.GetValue(r.IndexPath, r.DocID, "ID")));
             Assert.Equal(2, total);
         }
 

@@ -56,7 +56,12 @@ namespace LuceneLib.Class
                     ? searcher.Search(query, pageIndex * pageSize)
                     : searcher.Search(query, null, pageIndex * pageSize, new Sort(new SortField(orderBy.Coloumn, orderBy.OrderByType == OrderByColumn.STRING ? SortFieldType.STRING : SortFieldType.INT64, orderBy.IsDesc)));
                 total = top.TotalHits;
-                return top.ScoreDocs.Skip((pageIndex - 1) * pageSize).Select(doc => new Result { DocID = doc.Doc }).ToList();
+                return top.ScoreDocs.Skip((pageIndex - 1) * pageSize).Select(doc =>
+                {
+                    //DocID 是所在索引内的编号
+                    var index = reader.Leaves[ReaderUtil.SubIndex(doc.Doc, reader.Leaves)].Parent;
+                    return new Result { DocID = doc.Doc - index.DocBaseInParent, IndexPath = indexPaths[index.OrdInParent] };
+                }).ToList();
             }
         }
 

@@ -3,5 +3,7 @@ namespace LuceneLib.Class
     public class Result
     {
         public int DocID { get; set; }
+
+        public string IndexPath { get; set; }
     }
 }
